@@ -36,6 +36,7 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	public bool isSprayMode;
 
 	public bool enableInput = true;
+	Light[] trailerLights = new Light[0];
 
 	// Use this for initialization
 	void Start () {
@@ -90,6 +91,10 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	
 	public void setAccel(bool value) {
 		accelMode = value;
+	}
+	
+	public void addLights(Light[] lights) {
+		trailerLights = lights;
 	}
 	
 	//crash detection
@@ -179,6 +184,16 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 			}
 			else {
 			}
+			if(useAcceleroMeter) {
+				steer = Input.acceleration.x;
+			}
+			else {
+				// The steer buttons set the steer only when they change, so the wheel steers between.
+				horAxis = steerLeft ? -1f : (steerRight ? 1f : 0f);
+				if(horAxis != steerCurrent) {
+					steer = steerCurrent = horAxis;
+				}
+			}
 		}
 		else if(isSprayMode) {
 			handbrake = 1f;
@@ -203,6 +218,9 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 		}
 		
 		brakeLightObject.SetActive(isBrakeLightsOn);
+		foreach(Light trailerLight in trailerLights) {
+			trailerLight.enabled = isBrakeLightsOn;
+		}
 		// Runs last so the base controller sees this frame's inputs.
 		base.Update();
 	}

@@ -41,8 +41,8 @@ public class gameInterfaces : MonoBehaviour {
 		
 		int mins = Mathf.FloorToInt(time/60f);
 		int secs = Mathf.FloorToInt(time%60f);
-		// Fraction of a second times 60, so 0..59. For example, 75.5 s gives "01:15:30".
-		int hsecs = Mathf.FloorToInt((time-mins*60-secs)*60f);
+		// Hundredths of a second, so 0..99. For example, 75.5 s gives "01:15:50".
+		int hsecs = Mathf.FloorToInt((time-mins*60-secs)*100f);
 		
 		string resultText = string.Empty;
 		

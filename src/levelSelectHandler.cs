@@ -69,8 +69,8 @@ public class levelSelectHandler : MonoBehaviour {
 		levelButtons.Add(select);
 		buttonCount++;
 		levelNum++;
-		// After 31 buttons, the next one starts a new page.
-		if(buttonCount == 31) {
+		// After 15 buttons, the next one starts a new page.
+		if(buttonCount == 15) {
 			page++;
 			buttonCount = 0;
 		}
