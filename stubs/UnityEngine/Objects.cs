@@ -4,6 +4,7 @@
 // name on each component of an object.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine {
@@ -74,6 +75,17 @@ namespace UnityEngine {
 		static Object copyOf(Object o, Dictionary<Object, Object> copies) {
 			Object copy;
 			return o != null && copies.TryGetValue(o, out copy) ? copy : o;
+		}
+
+		// The components of that type on active objects.
+		public static T[] FindObjectsOfType<T>() where T : Component {
+			List<T> found = new List<T>();
+			foreach(GameObject g in Engine.objects) {
+				if(g.activeInHierarchy) {
+					found.AddRange(g.components.OfType<T>());
+				}
+			}
+			return found.ToArray();
 		}
 
 		public static void Destroy(Object o) {
