@@ -75,6 +75,7 @@ public static class Scene {
 		fire.gameObject.AddComponent<Collider>();
 		fire.transform.position = new Vector3(-5f, 0f, 40f);
 		fire.center = child(fire.gameObject);
+		fire.center.transform.localPosition = Vector3.up;
 		fire.dropsToPutOut = 5;
 		fireLevel.parkSpots = new carParkDetector[] { spot(fireLevel, new Vector3(0f, 0f, 40f), false), spot(fireLevel, new Vector3(60f, 0f, 40f), true) };
 		fireLevel.parkSpots[0].fireArea = fire;
