@@ -66,7 +66,7 @@ public class Main : MonoBehaviour {
 	}
 	
 	public void swapMusic(AudioSource tune) {
-		if(tune != currentTune) {
+		if(!tune.isPlaying) {
 			if(currentTune != null) {
 				currentTune.Stop();
 			}
