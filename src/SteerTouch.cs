@@ -20,16 +20,16 @@ public class SteerTouch : MonoBehaviour {
 	float targetRotation;
 	
 	/// <summary>
-	/// Start halves this, so a touch grabs the wheel only if it begins within half a screen width
-	/// of the wheel centre.
+	/// Half the screen width, set in Start: a touch grabs the wheel only if it begins within it of
+	/// the wheel centre.
 	/// </summary>
-	float distance = Screen.width;
+	float distance;
 	
 	float prevZ;
 	
 	// Use this for initialization
 	void Start () {
-		distance *= 0.5f;
+		distance = Screen.width*0.5f;
 		// Converted to screen pixels so it can be compared with touch.position.
 		Vector3 realPosition = Main.instance.UICam.ScreenCamera.WorldToScreenPoint(transform.position);
 		pos = new Vector2(realPosition.x, realPosition.y);
@@ -76,8 +76,8 @@ public class SteerTouch : MonoBehaviour {
 		}
 		
 		if(fingerID == -1) {
-			// Reset to the wheel's own angle while released.
-			prevZ = transform.rotation.eulerAngles.z;
+			// Zero while released, as angleZ is measured from the grab point.
+			prevZ = 0f;
 			// The released wheel springs back 15 degrees per frame, so the return speed depends on
 			// frame rate.
 			totalRotation = Mathf.MoveTowards(totalRotation, 0f, 250f*0.06f);

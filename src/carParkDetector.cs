@@ -74,13 +74,13 @@ public class carParkDetector : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		int timeleft = Main.instance.currentLevel.getTimeLeft();
 		if(carToPark == null) {
 			if(Main.instance.currentLevel != null) {
 				carToPark = Main.instance.currentLevel.carControl;
 			}
 		}
 		else {
+			int timeleft = Main.instance.currentLevel.getTimeLeft();
 			// Completion is handled on the frame after it is detected. Disabling the component
 			// makes it run once.
 			if(levelCompleted) {

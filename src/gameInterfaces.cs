@@ -32,7 +32,7 @@ public class gameInterfaces : MonoBehaviour {
 		// Flattened so the arrow only turns horizontally.
 		pos.y = 0;
 		arrowGuide.transform.rotation = Quaternion.LookRotation(pos);
-		arrowGuide.transform.Rotate(new Vector3(15f, 0f, 0f));
+		arrowGuide.transform.Rotate(new Vector3(-15f, 0f, 0f));
 	}
 	
 	public static string setTimerText(float time) {

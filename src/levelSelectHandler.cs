@@ -50,10 +50,10 @@ public class levelSelectHandler : MonoBehaviour {
 		}
 		
 		
-		moreGames.transform.localPosition = new Vector3(page*screenWidth, -1.3f, 0f);
 		if(buttonCount%15 == 0) {
 			page--;
 		}
+		moreGames.transform.localPosition = new Vector3(page*screenWidth, -1.3f, 0f);
 	}
 	
 	void addLevelButton(int lvl, bool isReverse) {

@@ -31,7 +31,10 @@ public class GameTests {
 	// The wheel sits at the screen's centre, (640, 360).
 	static carController wheelCar() {
 		Main main = play(Scene.build(), 0);
+		// The screen's size is not known yet while the scene's components are made.
+		Screen.width = 0;
 		Scene.add<SteerTouch>(main.gamePad.gameObject);
+		Screen.width = 1280;
 		Engine.Step();
 		return main.currentLevel.carControl;
 	}
@@ -45,6 +48,14 @@ public class GameTests {
 		Engine.Step(5);
 		Assert.InRange(car.steer, -0.21f, -0.19f);
 		touchAt(TouchPhase.Ended, 640f, 420f);
+		Engine.Step(2);
+		// Grabbed again after springing back 30 of its 90 degrees: it holds there, with no jump.
+		touchAt(TouchPhase.Began, 700f, 360f);
+		Engine.Step();
+		touchAt(TouchPhase.Stationary, 700f, 360f);
+		Engine.Step(10);
+		Assert.Equal(-60f/450f, car.steer, 3);
+		touchAt(TouchPhase.Ended, 700f, 360f);
 		Engine.Step(40);
 		Assert.Equal(0f, car.steer, 3);
 		touchAt(TouchPhase.Began, 0f, 0f);
@@ -334,7 +345,7 @@ public class GameTests {
 	[Theory]
 	[InlineData(15, 3.25f, 0f)]
 	[InlineData(16, 5.45f, -10f)]
-	public void PageHoldsFifteenButtons(int levels, float lastX, float previousPageX) {
+	public void PageHoldsFifteenButtons(int levels, float lastX, float lastPageX) {
 		Main main = Scene.build();
 		main.levels = Enumerable.Repeat(main.levels[0], levels).ToArray();
 		main.levelTimers = new float[levels];
@@ -344,9 +355,11 @@ public class GameTests {
 		Engine.Step();
 		levelSelectHandler select = main.menu.levelSelect;
 		Assert.Equal(lastX, select.levelButtons[levels - 1].transform.position.x, 3);
+		// The more-games button sits on the last page.
+		Assert.Equal(-lastPageX, select.moreGames.transform.localPosition.x, 3);
 		main.buttonPress("previous page");
 		Engine.Step(30);
-		Assert.Equal(previousPageX, select.levelButtonHolder.position.x, 3);
+		Assert.Equal(lastPageX, select.levelButtonHolder.position.x, 3);
 		main.buttonPress("next page");
 		Engine.Step(30);
 		Assert.Equal(0f, select.levelButtonHolder.position.x, 3);
