@@ -99,8 +99,6 @@ public class AnimatedVehicle  : MonoBehaviour
         Vector3 newDir = origin - destination;
         targetDistance = newDir.magnitude;
 
-        Quaternion originalRot = transform.rotation;
-
         destinationAngle = Quaternion.LookRotation(newDir);
 
         currentDistance = 0;

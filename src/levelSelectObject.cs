@@ -27,7 +27,6 @@ public class levelSelectObject : MonoBehaviour {
 		levelNum = _levelNum;
 		// levelNum indexes both save tables and must be within their length.
 		recordTime = Main.instance.levelTimers[levelNum];
-		int state = Main.instance.levelStates[levelNum];
 
 		updateStar();
 	}
