@@ -127,9 +127,8 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	/// Update skips overwriting it on that frame.
 	/// </summary>
 	void initGameOver(bool smoking) {
-		float mag = rigidbody.velocity.magnitude;
 		health--;
-		prevSpeed = mag;
+		prevSpeed = rigidbody.velocity.magnitude;
 		isCollision = true;
 		if(health <= 0) {
 			Main.instance.initFailed();
@@ -149,7 +148,7 @@ public class carController : RacingGameKit.RGKCar.CarControllers.RGKCar_C2_Contr
 	
 	public float getHealth() {
 		// 2 health gives 1.0, 1 gives 0.5, 0 gives 0.
-		return (float)health/(float)maxHealth;
+		return (float)health/maxHealth;
 	}
 			
 	// Update is called once per frame

@@ -98,8 +98,7 @@ public class SteerTouch : MonoBehaviour {
 			totalRotation = Mathf.Clamp(totalRotation - differential, -maxRotation, maxRotation);
 		}
 		targetRotation = Mathf.Lerp(targetRotation, totalRotation, 0.54f);
-		Quaternion rot = Quaternion.Euler(Vector3.forward * targetRotation);
-		transform.rotation = rot;
+		transform.rotation = Quaternion.Euler(Vector3.forward * targetRotation);
 		if(Main.instance.currentLevel != null && Main.instance.currentLevel.carControl != null) {
 			// Maps ±450 to ∓1. Zero rotation means straight.
 			Main.instance.currentLevel.carControl.steer = -targetRotation/maxRotation;

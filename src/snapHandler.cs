@@ -40,7 +40,7 @@ public class snapHandler : MonoBehaviour {
 		go.transform.parent = Main.instance.currentLevel.transform;
 		
 		// Anchors sit at the snap points' local positions, so the pieces hinge where they met.
-		CharacterJoint joint = gameObject.AddComponent<CharacterJoint>() as CharacterJoint;
+		CharacterJoint joint = gameObject.AddComponent<CharacterJoint>();
 		joint.connectedBody = bodyOther;
 		joint.autoConfigureConnectedAnchor = false;
 		joint.anchor = snapA.localPosition;
